@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class ShowPositionLabel : MonoBehaviour
+{
+	public Transform target;
+	
+	private Transform thisTransform;
+	private Transform mainCamera;
+	
+	public void Awake ()
+	{
+		thisTransform = transform;
+		mainCamera = Camera.main.transform;
+	}
+	
+	public void Update ()
+	{
+		thisTransform.position = new Vector3(target.position.x, target.position.y+ 3, target.position.z);
+		thisTransform.LookAt(mainCamera);
+		
+		int z_0 =0; 
+		Vector3 angles0 = thisTransform.eulerAngles;
+		angles0.x = z_0;
+		thisTransform.eulerAngles = angles0;
+		int z_1 = 0;
+		Vector3 angles1 = thisTransform.eulerAngles;
+		angles1.z = z_1;
+		thisTransform.eulerAngles = angles1;
+	}
+}
