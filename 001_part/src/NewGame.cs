@@ -35,8 +35,12 @@ public class NewGame : MonoBehaviour
         yield return null;
         isAndroid = false;
         checkPlatform();
-        if (!isPlayingAIMode)
+        if (!isPlayingAIMode) {
             timeText = GameObject.Find("_TrackTimer").GetComponent<GUIText>();
+            // Time attack (option 2) and countdown (option 1) each have their timer on _TrackTimer.
+            timeText.GetComponent<TimerFunction1>().enabled = PlayerPrefs.GetInt("_kTimerOption") == 2;
+            timeText.GetComponent<ReverseTimerScript1>().enabled = PlayerPrefs.GetInt("_kTimerOption") == 1;
+        }
     }
     public virtual void checkPlatform() {
         if (PlayerPrefs.HasKey("_kIsPlayerAndroid")) {
@@ -73,7 +77,7 @@ public class NewGame : MonoBehaviour
             if (PlayerPrefs.GetInt("_kIpodControlOption") == 1) {
                 if (!MediaPlayerBinding.isPlaying()) {
                     MediaPlayerBinding.play();
-                    MediaPlayerBinding.setRepeatAndShuffle(MusicRepeatMode.All, MusicShuffleMode.Off);
+                    MediaPlayerBinding.setRepeatAndShuffle(MusicRepeatMode.RepeatAll, MusicShuffleMode.Off);
                 }
             } else if (MediaPlayerBinding.isPlaying()) {
                 MediaPlayerBinding.pause();

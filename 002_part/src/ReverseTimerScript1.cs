@@ -82,10 +82,10 @@ public class ReverseTimerScript1 : MonoBehaviour {
 		}
 		
 		if((59-sec)<10)
-			sec_1="0"+(59-sec).ToString("F0");//one reason why it is REVERSE
+			sec_1="0"+((int)(59-sec)).ToString();//one reason why it is REVERSE
 		else
 		{
-			sec_1= (59-sec).ToString("F0");
+			sec_1= ((int)(59-sec)).ToString();
 		}
 		
 		if(100-ms<10)

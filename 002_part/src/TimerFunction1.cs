@@ -69,14 +69,14 @@ public class TimerFunction1 : MonoBehaviour
             min = mins.ToString("F0");//for ex:  22 gets converted to "22"
 
         if (finalsec < 10)
-            fsec = "0" + finalsec.ToString("F0");//for ex:  2 gets converted to "02"
+            fsec = "0" + ((int)finalsec).ToString();//for ex:  2.6 gets converted to "02"
         else
-            fsec = finalsec.ToString("F0");//for ex:  22 gets converted to "22"
+            fsec = ((int)finalsec).ToString();//for ex:  22.6 gets converted to "22"
 
         if (ms < 10)
-            fms = "0" + ms.ToString("F0");//for ex:  2 gets converted to "02"
+            fms = "0" + ((int)ms).ToString();//for ex:  2 gets converted to "02"
         else
-            fms = ms.ToString("F0");//for ex:  22 gets converted to "22"
+            fms = ((int)ms).ToString();//for ex:  22 gets converted to "22"
 
         goText.text = min + ":" + fsec + ":" + fms;
         bestText = "Best: " + min + ":" + fsec + ":" + fms;

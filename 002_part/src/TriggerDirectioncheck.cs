@@ -242,7 +242,7 @@ public class TriggerDirectioncheck : MonoBehaviour
     public IEnumerator gotoMainMenu()
     {
         yield return new WaitForSeconds(8f);
-        Application.LoadLevelAsync("3");
+        Application.LoadLevelAsync(3);
     }
 
 }
