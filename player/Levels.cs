@@ -23,6 +23,8 @@ public static class Levels
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 

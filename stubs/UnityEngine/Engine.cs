@@ -40,7 +40,7 @@ namespace UnityEngine
 			Time.time = 0; Time.timeScale = 1; Application.targetFrameRate = -1; Application.loadedLevel = 0;
 			Screen.sleepTimeout = -2; Screen.orientation = ScreenOrientation.LandscapeLeft;
 			Input.acceleration = new Vector3(0, 0, -0.5f); Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
-			AudioListener.volume = 1; AudioListener.pause = false; GUI.items.Clear();
+			AudioListener.volume = 1; AudioListener.pause = false; GUI.items.Clear(); GUI.windows.Clear();
 		}
 
 		public static void RegisterLevel(int index, string name, Action build) { levels[index] = new KeyValuePair<string, Action>(name, build); }
@@ -140,6 +140,8 @@ namespace UnityEngine
 				else if (c.steppedFrame < frame && Time.time >= c.resumeAt && !Step(c)) coroutines.Remove(c);
 			Call("LateUpdate");
 			GUI.items.Clear();
+			GUI.lastWindows = GUI.windows;
+			GUI.windows = new List<Rect>();
 			clicked = false;
 			foreach (MonoBehaviour b in Behaviours())
 				if (b && b.enabled && b.started)

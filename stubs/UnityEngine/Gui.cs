@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the immediate-mode GUI and the GUIText and GUITexture elements. A tap is
-// one click: the first Button (or HorizontalSlider) whose rect on screen holds it takes it. Everything
-// drawn in a frame is recorded for the host.
+// one click: the first Button (or HorizontalSlider) whose rect on screen holds it takes it; windows lie on
+// top, so inside a window shown last frame only the window's own controls can take it. Everything drawn in
+// a frame is recorded for the host.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,10 +19,12 @@ namespace UnityEngine
 		public delegate void WindowFunction(int id);
 
 		public static readonly List<string> items = new List<string>();
+		internal static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
 		public static GUISkin skin;
 		public static Color color = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		static Vector2 offset;
+		static int inWindow;
 
 		static Rect ToScreen(Rect r)
 		{
@@ -40,7 +43,8 @@ namespace UnityEngine
 		{
 			if (!Engine.tap.HasValue || Engine.clicked) return false;
 			Vector2 t = Engine.tap.Value;
-			if (!s.Contains(new Vector2(t.x, Screen.height - t.y))) return false;
+			Vector2 p = new Vector2(t.x, Screen.height - t.y);
+			if (!s.Contains(p) || inWindow == 0 && lastWindows.Exists(w => w.Contains(p))) return false;
 			Engine.clicked = true;
 			return true;
 		}
@@ -65,10 +69,12 @@ namespace UnityEngine
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
-			Record("window", clientRect, style != null ? style.name : text);
+			windows.Add(Record("window", clientRect, style != null ? style.name : text));
 			Vector2 outer = offset;
 			offset = new Vector2(outer.x + clientRect.x, outer.y + clientRect.y);
+			inWindow++;
 			func(id);
+			inWindow--;
 			offset = outer;
 			return clientRect;
 		}
