@@ -63,9 +63,9 @@ public static class Levels
 		return t;
 	}
 
-	static GUIText Text(string name, float x, float y)
+	static GUIText Text(string name, float x, float y, Transform parent = null)
 	{
-		GameObject go = Obj(name);
+		GameObject go = Obj(name, parent);
 		go.transform.position = new Vector3(x, y, 0);
 		return Add<GUIText>(go);
 	}
@@ -191,7 +191,10 @@ public static class Levels
 		Texture("ThrottleThumbTexture", 0.88f, 0.4f, 0.08f, 0.1f);
 		Texture("MAPOBJ_GUI_Track", 0.88f, 0.8f, 0.2f, 0.3f);
 
-		fonts.trackTimer_GuiText = Text("_TrackTimer", 0.45f, 0.95f);
+		// setFont moves the speed, top-lap-time and timer texts within this parent on small screens.
+		Transform hud = Obj("_HUD").transform;
+		hud.position = new Vector3(2.15f, -1.1f, 0);
+		fonts.trackTimer_GuiText = Text("_TrackTimer", 0.45f, 0.95f, hud);
 		Add<TimerFunction1>(fonts.trackTimer_GuiText.gameObject, false);
 		ReverseTimerScript1 countdown = Add<ReverseTimerScript1>(fonts.trackTimer_GuiText.gameObject, false);
 		countdown.minsToCount = 0;
@@ -201,8 +204,8 @@ public static class Levels
 		fonts.bestTimeText_GuiText = Text("BestTimeText", 0.45f, 0.88f);
 		Add<BestTimeScript>(fonts.bestTimeText_GuiText.gameObject);
 		fonts.raceStats_GuiText = Text("_RaceStats", 0.05f, 0.88f);
-		fonts.speed_GuiText = Text("SpeedText", 0.1f, 0.1f);
-		fonts.topLapTimeText_GuiText = Text("TopLapTimeText", 0.5f, 0.82f);
+		fonts.speed_GuiText = Text("SpeedText", 0.1f, 0.1f, hud);
+		fonts.topLapTimeText_GuiText = Text("TopLapTimeText", 0.5f, 0.82f, hud);
 		fonts.countText_GuiText = Text("CountText", 0.5f, 0.5f);
 		fonts.finishedText_GuiText = Text("FinishedText", 0.5f, 0.5f);
 		fonts.gameText_GuiText = Text("GameText", 0.5f, 0.55f);

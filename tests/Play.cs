@@ -48,6 +48,13 @@ static class Play
 		Do("wait 6");
 	}
 
+	// Through the new-race windows to level 4 (timer option 1 or 2) or level 6 (race, option 0).
+	public static void Race(int timerOption, params string[] prefs)
+	{
+		ToMenu(Concat(prefs, "_kTimerOption", timerOption.ToString()));
+		Do("tap 80 100\ntap 200 150" + (timerOption == 0 ? "\ntap 200 150" : "") + "\ntap 450 40\nwait 0.2");
+	}
+
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	public static string Text(string name) { return Get<GUIText>(name).text; }
 }
