@@ -52,7 +52,13 @@ static class Play
 	public static void Race(int timerOption, params string[] prefs)
 	{
 		ToMenu(Concat(prefs, "_kTimerOption", timerOption.ToString()));
-		Do("tap 80 100\ntap 200 150" + (timerOption == 0 ? "\ntap 200 150" : "") + "\ntap 450 40\nwait 0.2");
+		Go(timerOption == 0);
+	}
+
+	// From the main menu through the new-race windows with the stored mode.
+	public static void Go(bool laps)
+	{
+		Do("tap 80 100\ntap 200 150" + (laps ? "\ntap 200 150" : "") + "\ntap 450 40\nwait 0.2");
 	}
 
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
