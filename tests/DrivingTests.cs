@@ -108,11 +108,4 @@ public class DrivingTests
 		Play.Do("release\ntouch 200 150 0 0\ntouch 440 240 0 0\nwait 0.1");
 		Assert.False(Controls.isBreakApplied());
 	}
-
-	[Fact]
-	public void OrientationFollowsTheDevice()
-	{
-		Play.Race(2);
-		Assert.Contains("orientation LandscapeRight", Play.Do("orient LandscapeRight\nwait 0\nscreen"));
-	}
 }

@@ -11,6 +11,7 @@ public class StartupTests
 		string splash = Play.Do("wait 1.2\nscreen\nwait 0.5\nscreen");
 		Assert.Contains("guitexture Loading menuLoadingTexture", splash);
 		Assert.Contains("guitexture Loading menuTexture", splash);
+		Assert.Contains("movie dormetor_advert1.mp4\nlevel 1 1_splash", splash.Replace("\r", ""));
 		string run = Play.Do("wait 5\nscreen\nprefs\norient LandscapeRight\nwait 0\nscreen");
 		Assert.Contains("level 2 2_loader", run);
 		Assert.Contains("level 3 3_main_menu", run);
@@ -20,14 +21,6 @@ public class StartupTests
 			"_kThrottleOption Int32 23", "_kAllSoundsOption Int32 1", "_kiAdIsVisible Int32 1" })
 			Assert.Contains("pref " + pref, run);
 		Assert.True(GameObject.Find("_MyAdAdapterPrefab(Clone)"));
-	}
-
-	[Fact]
-	public void IntroPlaysTheMovieBeforeTheSplash()
-	{
-		Play.Start();
-		string output = Play.Do("wait 1");
-		Assert.Contains("movie dormetor_advert1.mp4\nlevel 1 1_splash", output.Replace("\r", ""));
 	}
 
 	[Fact]

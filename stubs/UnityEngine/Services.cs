@@ -8,12 +8,12 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum RuntimePlatform { IPhonePlayer, Android }
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
-	public enum KeyCode { None, Escape, Home }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum ThreadPriority { BelowNormal, High }
+	public enum KeyCode { Escape, Home }
+	public enum DeviceOrientation { LandscapeLeft, LandscapeRight }
+	public enum ScreenOrientation { LandscapeLeft, LandscapeRight }
+	public enum FullScreenMovieControlMode { CancelOnInput }
+	public enum FullScreenMovieScalingMode { AspectFit }
 
 	public static class SleepTimeout
 	{
