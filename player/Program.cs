@@ -101,7 +101,7 @@ public static class Program
 					throw new InvalidOperationException("unknown command " + w[0]);
 			}
 		}
-		catch (Exception e) when (!(e is System.Reflection.TargetInvocationException))
+		catch (Exception e)
 		{
 			Console.WriteLine("error: " + e.Message);
 		}

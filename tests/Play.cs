@@ -27,7 +27,9 @@ static class Play
 	// Runs the commands, one a line, and returns what the player printed.
 	public static string Do(string commands)
 	{
-		return Run(() => { foreach (string line in commands.Split('\n')) Program.Execute(line); });
+		string output = Run(() => { foreach (string line in commands.Split('\n')) Program.Execute(line); });
+		Assert.DoesNotContain("error: ", output);
+		return output;
 	}
 
 	static string Run(Action action)

@@ -176,9 +176,16 @@ namespace UnityEngine
 		{
 			MethodInfo m = Find(b.GetType(), message);
 			if (m == null) return;
-			object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
-			if (result is IEnumerator) StartCoroutine((MonoBehaviour)b, (IEnumerator)result);
+			try
+			{
+				object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
+				if (result is IEnumerator) StartCoroutine((MonoBehaviour)b, (IEnumerator)result);
+			}
+			catch (TargetInvocationException e) { Error(b, message, e.InnerException); }
 		}
+
+		// As in Unity, a script's exception is reported and the frame goes on.
+		static void Error(Behaviour b, string method, Exception e) { Print("error: " + b.GetType().Name + "." + method + ": " + e.Message); }
 
 		internal static object Invoke(MonoBehaviour b, string method) { return Find(b.GetType(), method).Invoke(b, null); }
 
@@ -206,7 +213,15 @@ namespace UnityEngine
 		static bool Step(Coroutine c)
 		{
 			c.steppedFrame = frame;
-			if (!c.routine.MoveNext()) return false;
+			try
+			{
+				if (!c.routine.MoveNext()) return false;
+			}
+			catch (Exception e)
+			{
+				Error(c.owner, c.routine.GetType().Name, e);
+				return false;
+			}
 			WaitForSeconds wait = c.routine.Current as WaitForSeconds;
 			c.resumeAt = wait != null ? Time.time + wait.seconds - 1e-4f : 0;
 			return true;
