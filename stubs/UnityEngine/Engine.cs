@@ -115,7 +115,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Input.touches = fingers.Select(f => new Touch { position = f[0], deltaPosition = f[1] })
 				.Concat(tap.HasValue ? new[] { new Touch { position = tap.Value } } : new Touch[0]).ToArray();
-			foreach (Behaviour b in Behaviours())
+			foreach (MonoBehaviour b in Behaviours())
 				if (b && b.enabled && !b.started) { b.started = true; Send(b, "Start", null); }
 
 			List<KeyValuePair<string, GameObject[]>> now = events.ToList();
@@ -172,20 +172,20 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Send(b, message, arg);
 		}
 
-		static void Send(Behaviour b, string message, object arg)
+		static void Send(MonoBehaviour b, string message, object arg)
 		{
 			MethodInfo m = Find(b.GetType(), message);
 			if (m == null) return;
 			try
 			{
 				object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
-				if (result is IEnumerator) StartCoroutine((MonoBehaviour)b, (IEnumerator)result);
+				if (result is IEnumerator) StartCoroutine(b, (IEnumerator)result);
 			}
 			catch (TargetInvocationException e) { Error(b, message, e.InnerException); }
 		}
 
 		// As in Unity, a script's exception is reported and the frame goes on.
-		static void Error(Behaviour b, string method, Exception e) { Print("error: " + b.GetType().Name + "." + method + ": " + e.Message); }
+		static void Error(MonoBehaviour b, string method, Exception e) { Print("error: " + b.GetType().Name + "." + method + ": " + e.Message); }
 
 		internal static object Invoke(MonoBehaviour b, string method) { return Find(b.GetType(), method).Invoke(b, null); }
 
