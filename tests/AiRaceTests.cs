@@ -50,6 +50,17 @@ public class AiRaceTests
 		Assert.True(Vector3.Dot(arrow.forward, toNext.normalized) > 0.99f);
 	}
 
+	[Fact]
+	public void AnotherCarsLapLeavesThePlayersLapAndWrongWay()
+	{
+		FreshRace(1);
+		RaceRuleTests.Lap("Car_AI_B");
+		Play.Do("enter Collider_Bottom FinishLine\nexit Collider_Bottom FinishLine\nwait 0");
+		Assert.False(TriggerScript.finishedLap);
+		Play.Do("enter Collider_Bottom 3");
+		Assert.Equal("Wrong Way", Play.Text("WrongWayText"));
+	}
+
 	[Theory]
 	[InlineData(0, 1, 1, 3, 2)]
 	[InlineData(1, 0, 1, 2, 3)]

@@ -37,7 +37,8 @@ public class RaceRuleTests
 		Play.ToMenu();
 		Play.Do("tap 80 100\ntap 200 150\ntap 355 60\ntap 200 150\ntap 450 40\nwait 0.2");
 		Assert.Equal("Lap: 1/2", Play.Text("_LapText"));
-		for (int i = 1; i <= 42; i++) Play.Do("enter Collider_Bottom " + i);
+		for (int i = 1; i <= 42; i++) Play.Do("enter Collider_Bottom " + i + (i == 22 ? "\nenter Collider_Bottom FinishedCollider" : ""));
+		Assert.Equal("", Play.Text("WrongWayText"));
 		Assert.True(GameObject.Find("FinishedCollider"));
 		Play.Do("enter Collider_Bottom 43\nwait 0");
 		Assert.False(GameObject.Find("FinishedCollider"));
@@ -96,6 +97,7 @@ public class RaceRuleTests
 		Play.Do("wait 2.5");
 		Assert.Equal("", Play.Text("_TrackTimer"));
 		Play.Do("tilt 0 0 -1\nwait 3");
+		Assert.StartsWith("00:02:", Play.Text("_TrackTimer"));
 		Lap();
 		string time = Play.Text("_TrackTimer");
 		Assert.True(TriggerScript.finishedLap);
@@ -147,7 +149,8 @@ public class RaceRuleTests
 		Play.Race(1);
 		Play.Do("wait 2.5");
 		Assert.Equal("", Play.Text("_TrackTimer"));
-		Play.Do("tilt 0 0 -1");
+		Play.Do("tilt 0 0 -1\nwait 3");
+		Assert.StartsWith("00:42:", Play.Text("_TrackTimer"));
 		string last = "00:45:00";
 		float left = 45;
 		for (int i = 0; i < 2000 && last != "00:00:00"; i++)

@@ -89,10 +89,11 @@ public class NewGame : MonoBehaviour
         if (touchCount > 0) {
             var i = 0;
             Touch touch= new Touch();
-            // Only the last touch survives the loop, so with two fingers down only index 1 is
-            // hit-tested against the pause texture.
+            // The loop stops at the first touch on the pause texture, so any finger can press it.
             for (i = 0; i < touchCount; i++) {
                 touch = Input.GetTouch(i);
+                if (GameObject.Find("Pause_Texture").GetComponent<GUITexture>().HitTest(touch.position))
+                    break;
             }
             var myPause_texture = GameObject.Find("Pause_Texture").GetComponent<GUITexture>().HitTest(touch.position);
             if (myPause_texture) {

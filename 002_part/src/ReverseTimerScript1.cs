@@ -41,6 +41,7 @@ public class ReverseTimerScript1 : MonoBehaviour {
         {
             //wait 3 secs for race start
             yield return new WaitForSeconds(3f);
+            if (show) yield break;//another frame's coroutine has already started the count
             show = true;
             if (!TriggerScript.finishedLap && !Car.gameOver)//if not finished lap and game over..count sec
             {

@@ -35,6 +35,7 @@ public class TimerFunction1 : MonoBehaviour
         if (!show)
         {
 			yield return new WaitForSeconds(3);
+            if (show) yield break;//another frame's coroutine has already started the count
             show = true;
 
             if (!TriggerScript.finishedLap && !Car.gameOver)

@@ -63,7 +63,7 @@ public class TriggerDirectioncheck : MonoBehaviour
 
     public System.Collections.IEnumerator OnTriggerEnter(Collider trigger)
     {
-        int HitTriggerInt = 0;
+        int HitTriggerInt = triggerNo - 1; // a collider that is not a checkpoint counts as the one expected
 
         // prevent cheating - let driver finish the lap correctly
         if (trigger.collider.name == "43" && GameObject.Find("FinishedCollider"))
@@ -82,7 +82,10 @@ public class TriggerDirectioncheck : MonoBehaviour
                 if (triggerNo == 44)
                 {
                     triggerNo = 1;
-                    directionCheck = true;
+                    if (gameObject.name == "Car") // the flag lets the player's lap count at the finish line
+                    {
+                        directionCheck = true;
+                    }
                     currentLap++;
                 }
                 else

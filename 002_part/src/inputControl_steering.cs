@@ -268,7 +268,7 @@ public class inputControl_steering:MonoBehaviour
                    else
                      if (!firstTouchOnWheel)
                         reset_Steering();
-                  i++;
+                  i += 2;
                }
             }
    }
