@@ -158,7 +158,7 @@ public static class Levels
 		Add<Car>(car);
 		Add<Car_Controls>(car);
 		Add<TriggerDirectioncheck>(car);
-		Add<t>(car);
+		Add<ResetCarScript>(car);
 		GameObject sparkPrefab = new GameObject("mySpark").AsPrefab();
 		sparkPrefab.AddComponent<spark_selfDestroy>();
 		Add<spark>(car).SparkPrefab = sparkPrefab.transform;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [Serializable]
-public class t : MonoBehaviour {
+public class ResetCarScript : MonoBehaviour {
 	private Car carScript;
 	// Use this for initialization
 	public virtual void Start () {
