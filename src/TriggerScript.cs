@@ -93,7 +93,7 @@ public class TriggerScript : MonoBehaviour
                     if (TimerFunction1.completedMilliSeconds < BestTimeScript.bestMilliSeconds)
                     {
                         // Update saved best time
-                        string time_Y = mathUtil.totol_ms_TO_min_sec_ms(TimerFunction1.completedMilliSeconds);
+                        string time_Y = mathUtil.total_ms_TO_min_sec_ms(TimerFunction1.completedMilliSeconds);
                         PlayerPrefs.SetString("_kBestTimeString", time_Y);
                         PlayerPrefs.SetInt("_kBestMilliSeconds", TimerFunction1.completedMilliSeconds);
                         BestTimeScript.bestMilliSeconds = TimerFunction1.completedMilliSeconds;
@@ -104,7 +104,7 @@ public class TriggerScript : MonoBehaviour
                     else if (TimerFunction1.completedMilliSeconds > BestTimeScript.bestMilliSeconds)
                     {
                         // Keep the previous best time
-                        string time_X = mathUtil.totol_ms_TO_min_sec_ms(BestTimeScript.bestMilliSeconds);
+                        string time_X = mathUtil.total_ms_TO_min_sec_ms(BestTimeScript.bestMilliSeconds);
                         PlayerPrefs.SetString("_kBestTimeString", time_X);
                         PlayerPrefs.SetInt("_kBestMilliSeconds", BestTimeScript.bestMilliSeconds);
                         Car.gameOver = true;

@@ -10,7 +10,7 @@ public class mathUtil : MonoBehaviour {
 	public static int min_sec_ms_TO_total_ms( int min, int sec, int ms){
 		return ( min*60 + sec) *100 + ms;
 	}
-	public static string totol_ms_TO_min_sec_ms( int total_ms ){
+	public static string total_ms_TO_min_sec_ms( int total_ms ){
 		// Reverses the packing: 21000 gives 0 hundredths and 210 seconds, which become 30 seconds
 		// and 3 minutes.
 		int ms = total_ms%100;

@@ -20,6 +20,6 @@ public class TimeRuleTests
 	public void TimesPackToHundredthsAndBack(int min, int sec, int ms, int total, string text)
 	{
 		Assert.Equal(total, mathUtil.min_sec_ms_TO_total_ms(min, sec, ms));
-		Assert.Equal(text, mathUtil.totol_ms_TO_min_sec_ms(total));
+		Assert.Equal(text, mathUtil.total_ms_TO_min_sec_ms(total));
 	}
 }
