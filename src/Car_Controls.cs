@@ -175,8 +175,7 @@ public class Car_Controls : MonoBehaviour
         // Constrain data so we can't breach these limits
         iPhoneTiltClamped = Mathf.Clamp(iPhoneTILT, TiltLowerLimit, TiltLimit);
         // Smooth Damping effect for going towards desired angle
-        float iPhoneTiltSmoothedFloat = Mathf.SmoothDamp(iPhoneTiltSmoothed, iPhoneTiltClamped, ref TiltVelocity, iPhoneTiltSmoothing);
-        iPhoneTiltSmoothed = iPhoneTiltSmoothedFloat;
+        iPhoneTiltSmoothed = Mathf.SmoothDamp(iPhoneTiltSmoothed, iPhoneTiltClamped, ref TiltVelocity, iPhoneTiltSmoothing);
         // Normalise to -1 and +1
         iPhoneTiltNormalised = iPhoneTiltSmoothed * (1 / TiltLimit);
         carSteer = iPhoneTiltNormalised * 5;

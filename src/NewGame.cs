@@ -87,10 +87,9 @@ public class NewGame : MonoBehaviour
     public virtual void checkPausePressed() {
         var touchCount = Input.touchCount;
         if (touchCount > 0) {
-            var i = 0;
             Touch touch= new Touch();
             // The loop stops at the first touch on the pause texture, so any finger can press it.
-            for (i = 0; i < touchCount; i++) {
+            for (var i = 0; i < touchCount; i++) {
                 touch = Input.GetTouch(i);
                 if (GameObject.Find("Pause_Texture").GetComponent<GUITexture>().HitTest(touch.position))
                     break;

@@ -256,13 +256,11 @@ public class OptionsScript :  MonoBehaviour{
 		
 		if(windowID == 0) {
 			
-			int UpdateEnumValue = allSoundsControl_int;
-			switch(UpdateEnumValue) {
+			switch(allSoundsControl_int) {
 			case 0:
 				GUI.DrawTexture (new Rect ( 135, 33,65.3f, 64),  offTexture); 
 				PlayerPrefs.SetInt("_kAllSoundsOption", 0);
 				
-				AudioListener al = (AudioListener)GameObject.Find("Main_Camera").GetComponent(typeof(AudioListener) );
 				AudioListener.pause = true;
 				break;
 				
@@ -270,7 +268,6 @@ public class OptionsScript :  MonoBehaviour{
 				GUI.DrawTexture (new Rect ( 135, 33,65.3f, 64),  onTexture); 
 				PlayerPrefs.SetInt("_kAllSoundsOption", 1);
 				
-				AudioListener al2 = (AudioListener)GameObject.Find("Main_Camera").GetComponent(typeof(AudioListener) );
 				AudioListener.pause = false;
 				break;
 			}
@@ -314,8 +311,7 @@ public class OptionsScript :  MonoBehaviour{
 		}else if (windowID ==1) {
 			//STEERING CONTROL
 			
-			int UpdateEnumValue = steerControl_int;
-			switch(UpdateEnumValue) {
+			switch(steerControl_int) {
 				
 			case 11:
 				GUI.DrawTexture (new Rect ( 130, 33,65.3f, 64),  stickTexture); 
@@ -335,7 +331,7 @@ public class OptionsScript :  MonoBehaviour{
 			
 			
 			if(steerControl_int == 13){
-			if(GUI.Button(new Rect(115,33,95,20),"[Reset]  " +  (motionSensor_steer_SliderValue * 100).ToString(("F0")) + "%"))
+			if(GUI.Button(new Rect(115,33,95,20),"[Reset]  " +  (motionSensor_steer_SliderValue * 100).ToString("F0") + "%"))
 				  	motionSensor_steer_SliderValue = 1;
 				motionSensor_steer_SliderValue = GUI.HorizontalSlider (new Rect (95, 83, 130, 30), motionSensor_steer_SliderValue, 0.5f, 1.5f);
 				PlayerPrefs.SetFloat("_kMotionSensor_steerValue",motionSensor_steer_SliderValue);
@@ -380,8 +376,7 @@ public class OptionsScript :  MonoBehaviour{
 			//THROTTLE CONTROL
 			
 			
-			int UpdateEnumValue2 = throttleControl_int;
-			switch(UpdateEnumValue2) {
+			switch(throttleControl_int) {
 				
 			case 21:
 				GUI.DrawTexture (new Rect ( 125, 130,65, 65),  stickTexture); 
@@ -403,7 +398,7 @@ public class OptionsScript :  MonoBehaviour{
 		
 			
 			if(throttleControl_int  == 23){
-					if(GUI.Button(new Rect(115,137,95,20),"[Reset]  " + (motionSensor_throttle_SliderValue * 100).ToString(("F0")) + "%")) 
+					if(GUI.Button(new Rect(115,137,95,20),"[Reset]  " + (motionSensor_throttle_SliderValue * 100).ToString("F0") + "%")) 
 						motionSensor_throttle_SliderValue = 1;
 					motionSensor_throttle_SliderValue = GUI.HorizontalSlider (new Rect (95, 185, 130, 30), motionSensor_throttle_SliderValue, 0.5f, 1.5f	);
 					PlayerPrefs.SetFloat("_kMotionSensor_throttleValue",motionSensor_throttle_SliderValue);
@@ -452,8 +447,7 @@ public class OptionsScript :  MonoBehaviour{
 			if(!isAndroid) {
 				
 				
-				int UpdateEnumValue = musicControl_int;
-				switch(UpdateEnumValue) {
+				switch(musicControl_int) {
 					
 				case 0:
 					GUI.DrawTexture (new Rect ( 135, 33 ,65.3f, 64),  offTexture);	

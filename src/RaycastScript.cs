@@ -14,7 +14,6 @@ public class RaycastScript : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		
-		Vector3 fwd = transform.TransformDirection(Vector3.forward) * 100;
     	Debug.DrawRay(transform.position, transform.forward*100,Color.blue);
 		RaycastHit hit=new RaycastHit();	
 		if (Physics.Raycast (transform.position, transform.forward, out hit, 100)) 

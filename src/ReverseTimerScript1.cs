@@ -65,7 +65,7 @@ public class ReverseTimerScript1 : MonoBehaviour {
 			sec=0;
 		}
 		ms1=(int)sec;
-		ms=(int)(100*(sec-(int)ms1));
+		ms=(int)(100*(sec-ms1));
 
 		if((59-sec)<0)
 		{
@@ -97,6 +97,6 @@ public class ReverseTimerScript1 : MonoBehaviour {
 		}
 		//setting the string text directly
 		
-		guiText.text=(mins_1)+":"+(sec_1)+":"+(ms_1);
+		guiText.text=mins_1+":"+sec_1+":"+ms_1;
 	}
 }

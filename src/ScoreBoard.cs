@@ -141,7 +141,6 @@ public class ScoreBoard : MonoBehaviour {
 	 }
 	void OnGUI (){
 		//Load the position and name variables from PlayerPrefs
-	bool test = true;
 			if(canDrawGUI)
 			{
 				sw = Screen.width;
@@ -176,7 +175,7 @@ public class ScoreBoard : MonoBehaviour {
 				// empty labels are drawn, so the row disappears.
 				if(PlayerPrefs.GetInt("blink0")==1)
 				{
-					if(display == test)
+					if(display)
 					{
 						GUI.DrawTexture(new Rect(sw/7, sh/yposOthers2, sw/1.39f, sh/12), animate_Tex2D);	
 						GUI.Label(new Rect(sw/6.3f, sh/2.5f, sw/3, sh/8), PlayerPrefs.GetString("names0"), alignLeft);
@@ -216,7 +215,7 @@ public class ScoreBoard : MonoBehaviour {
 				// rather than at a divisor of the height.
 				if(PlayerPrefs.GetInt("blink1")==1)
 				{
-					if(display == test)
+					if(display)
 					{
 						GUI.DrawTexture(new Rect(sw/7, sh/yposOthers3, sw/1.39f, sh/12), animate_Tex2D);	
 						GUI.Label(new Rect(sw/6.3f, sh/2+20, sw/3, sh/8), PlayerPrefs.GetString("names1"), alignLeft);
@@ -251,7 +250,7 @@ public class ScoreBoard : MonoBehaviour {
 				// Slot 2 fills row 3.
 				if(PlayerPrefs.GetInt("blink2")==1)
 				{
-					if(display == test)
+					if(display)
 					{
 						GUI.DrawTexture(new Rect(sw/7, sh/yposOthers4, sw/1.39f, sh/12), animate_Tex2D);	
 						GUI.Label(new Rect(sw/6.3f, sh/1.6f+20, sw/3, sh/8), PlayerPrefs.GetString("names2"), alignLeft);

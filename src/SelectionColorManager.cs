@@ -27,30 +27,25 @@ public class SelectionColorManager : MonoBehaviour
 		
                         adjustBgMusic();
                         Application.backgroundLoadingPriority = ThreadPriority.High;
-		float planeXPosition = 0.2f;	
 		//set select colour UI menu
 		Vector3 pos = plane.transform.position;
-		pos.x = planeXPosition;
+		pos.x = 0.2f;
 		plane.transform.position = pos;
 	
-		float y_height = -1.4f;	
 		Vector3 pos0 = plane.transform.position;
-		pos0.y = y_height;
+		pos0.y = -1.4f;
 		plane.transform.position = pos0;
 		
-                        float goX = 3.54f;	
                         Vector3 pos1 = go.transform.position;
-                        pos1.x = goX;
+                        pos1.x = 3.54f;
                         go.transform.position = pos1;
                     
-                        float goY = 3.709f;	
                         Vector3 pos2 = go.transform.position;
-                        pos2.y = goY;
+                        pos2.y = 3.709f;
                         go.transform.position = pos2;
 		
-                        float goZ = -3.72f;	
                         Vector3 pos3 = go.transform.position;
-                        pos3.z = goZ;
+                        pos3.z = -3.72f;
                         go.transform.position = pos3;
                     }
 	public void OnGUI () {
@@ -76,12 +71,10 @@ public class SelectionColorManager : MonoBehaviour
 		{
 			//set up color manually
 			GUI.Label(new Rect(143,35,48,24)," Color ");
-			int sw;
 			Color save_GUI_color = GUI.color;
 			save_GUI_color.a = 1.0f;
 			GUI.color = save_GUI_color;
-			sw = carColor_int;
-			switch(sw)
+			switch(carColor_int)
 			{
 			case 0: 
 				GameObject.Find("Body").renderer.material.mainTexture = redTexture;
@@ -122,15 +115,13 @@ public class SelectionColorManager : MonoBehaviour
 				}
 			}
 			
-			float right_button_a = tutorialRightButtonAlpha;
 			Color change_right_a = GUI.color;
-			change_right_a.a = right_button_a;
+			change_right_a.a = tutorialRightButtonAlpha;
 			GUI.color = change_right_a;
 			if(GUI.Button(new Rect(210, 15, 50, 64),"",rightBtnStyle) && carColor_int < 3)
 				carColor_int++;
-			float left_button_a = tutorialLeftButtonAlpha;
 			Color change_left_a = GUI.color;
-			change_left_a.a = left_button_a;
+			change_left_a.a = tutorialLeftButtonAlpha;
 			GUI.color = change_left_a;
 			if(GUI.Button(new Rect(70, 15, 50, 64),"",leftBtnStyle) && carColor_int > 0)
 				carColor_int--;
@@ -148,9 +139,6 @@ public class SelectionColorManager : MonoBehaviour
 
         public void loadingAnimation()
         {
-            GameObject sPlane = GameObject.Find("Plane");
-            GameObject sPtLight = GameObject.Find("Point light");
-            GameObject LoadingScreen = GameObject.Find("LoadingScreen");
             StartCoroutine("gotoLevel");
             StartCoroutine(destroyObjects());
         }

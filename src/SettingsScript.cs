@@ -160,16 +160,13 @@ public class SettingsScript : MonoBehaviour
 	}
 
         public void DoMyWindow(int windowID) {
-            int sw; // used for switch statement, stores allowable values for each state
             if (windowID == 0) {
 			
 			
-                sw = allSoundsControl_int;
-                switch (sw) {
+                switch (allSoundsControl_int) {
                     case 0: 
 					GUI.DrawTexture(new Rect(135,33,65.3f,64), offTexture);
                         PlayerPrefs.SetInt("_kAllSoundsOption",0);
-                        AudioListener audioListener =  (AudioListener) gameObject.GetComponent(typeof(AudioListener));
                         AudioListener.volume = 0.0f;
                         break;
                     case 1: 
@@ -192,23 +189,20 @@ public class SettingsScript : MonoBehaviour
 					allSoundsRightButtonAlpha = 0.4f;
 				}
 			
-			float right_button_a = allSoundsRightButtonAlpha;
 			Color change_right_a = GUI.color;
-			change_right_a.a = right_button_a;
+			change_right_a.a = allSoundsRightButtonAlpha;
 			GUI.color = change_right_a;
 			if(GUI.Button(new Rect(230,33,50,64),"",rightBtnStyle) && allSoundsControl_int == 0)
 				allSoundsControl_int = 1;
-			float left_button_a = allSoundsLeftButtonAlpha;
 			Color change_left_a = GUI.color;
-			change_left_a.a = left_button_a;
+			change_left_a.a = allSoundsLeftButtonAlpha;
 			GUI.color = change_left_a;
 			if(GUI.Button(new Rect(40,33,50,64),"",leftBtnStyle) && allSoundsControl_int == 1)
 				allSoundsControl_int = 0;
 			
 			
-			float a = 1.0f;
 			Color al = GUI.color;
-			al.a = a;
+			al.a = 1.0f;
 			GUI.color = al;
 			
                 musicVolumeSliderValue = GUI.HorizontalSlider(new Rect(90,135,190,40), musicVolumeSliderValue, 0.0f, 1.0f);
@@ -224,8 +218,7 @@ public class SettingsScript : MonoBehaviour
                 //------------------------------
                 
                 //steer options-----------------
-                sw = steerControl_int;
-                switch (sw) {
+                switch (steerControl_int) {
                     case 11:
 					GUI.DrawTexture(new Rect(130,33,65.3f,64), stickTexture);
                         PlayerPrefs.SetInt("_kSteerOption",11);
@@ -270,9 +263,8 @@ public class SettingsScript : MonoBehaviour
 				steerRightButtonAlpha = 0.4f;
 			}
 			
-			float right_button_a1 = steerRightButtonAlpha;
 			Color change_right_a1 = GUI.color;
-			change_right_a1.a = right_button_a1;
+			change_right_a1.a = steerRightButtonAlpha;
 			GUI.color = change_right_a1;
 			if(GUI.Button(new Rect(230,33,50,64),"",rightBtnStyle))
 			{
@@ -282,9 +274,8 @@ public class SettingsScript : MonoBehaviour
 					if(steerControl_int == 12)
 					steerControl_int = 13;
 			}
-			float left_button_a1 = steerLeftButtonAlpha;
 			Color change_left_a1 = GUI.color;
-			change_left_a1.a = left_button_a1;
+			change_left_a1.a = steerLeftButtonAlpha;
 			GUI.color = change_left_a1;
 			if(GUI.Button(new Rect(40,33,50,64),"",leftBtnStyle))
 			{
@@ -297,14 +288,12 @@ public class SettingsScript : MonoBehaviour
 			
 			
 			
-			float a0 = 1.0f;
 			Color al0 = GUI.color;
-			al0.a = a0;
+			al0.a = 1.0f;
 			GUI.color = al0;
 			
 			//throttle options---------
-                sw = throttleControl_int;
-                switch (sw) {
+                switch (throttleControl_int) {
                     case 21:
 					GUI.DrawTexture(new Rect(125,130,65,65), stickTexture);
                         PlayerPrefs.SetInt("_kThrottleOption",21);
@@ -348,9 +337,8 @@ public class SettingsScript : MonoBehaviour
 			}
 			
 			
-			float right_button_a2 = throttleRightButtonAlpha;
 			Color change_right_a2 = GUI.color;
-			change_right_a2.a = right_button_a2;
+			change_right_a2.a = throttleRightButtonAlpha;
 			GUI.color = change_right_a2;
 			if(GUI.Button(new Rect(230,135,50,64),"",rightBtnStyle))
 			{			
@@ -360,9 +348,8 @@ public class SettingsScript : MonoBehaviour
 					if(throttleControl_int == 22)
 					throttleControl_int = 23;
 			}
-			float left_button_a2 = throttleLeftButtonAlpha;
 			Color change_left_a2 = GUI.color;
-			change_left_a2.a = left_button_a2;
+			change_left_a2.a = throttleLeftButtonAlpha;
 			GUI.color = change_left_a2;
 			if(GUI.Button(new Rect(40,135,50,64),"",leftBtnStyle))
 			{			
@@ -375,9 +362,8 @@ public class SettingsScript : MonoBehaviour
 			
 			
 			
-			float a1 = 1.0f;
 			Color al1 = GUI.color;
-			al1.a = a1;
+			al1.a = 1.0f;
 			GUI.color = al1;
         }
 

@@ -18,13 +18,11 @@ public class ShowPositionLabel : MonoBehaviour
 		thisTransform.position = new Vector3(target.position.x, target.position.y+ 3, target.position.z);
 		thisTransform.LookAt(mainCamera);
 		
-		int z_0 =0; 
 		Vector3 angles0 = thisTransform.eulerAngles;
-		angles0.x = z_0;
+		angles0.x = 0;
 		thisTransform.eulerAngles = angles0;
-		int z_1 = 0;
 		Vector3 angles1 = thisTransform.eulerAngles;
-		angles1.z = z_1;
+		angles1.z = 0;
 		thisTransform.eulerAngles = angles1;
 	}
 }

@@ -104,8 +104,8 @@ public class TrackSelectionScript : MonoBehaviour
 				(GameObject.Find ("AboutImage").GetComponent(typeof(GUITexture)) as GUITexture).enabled = true;
 				(GameObject.Find ("OptionsImage").GetComponent(typeof(GUITexture)) as GUITexture).enabled = true;
 				(GameObject.Find ("Advert_GUITexture").GetComponent(typeof(GUITexture)) as GUITexture).enabled = true;
-                (gameObject.GetComponent<MainMenu>() as Behaviour).enabled = true;
-                (gameObject.GetComponent<TrackSelectionScript>() as Behaviour).enabled = false;
+                gameObject.GetComponent<MainMenu>().enabled = true;
+                gameObject.GetComponent<TrackSelectionScript>().enabled = false;
             }
             else if (winLap)
             {
@@ -139,9 +139,8 @@ public class TrackSelectionScript : MonoBehaviour
         {
             GUI.Label(new Rect(105, 35, 200, 25), " SELECT TRACK ");
 
-			float alpha = 1.0f;          
 			Color newColor = GUI.color;
-			newColor.a = alpha;
+			newColor.a = 1.0f;
 			GUI.color = newColor; 
             switch (trackControl_int)
             {
@@ -164,18 +163,16 @@ public class TrackSelectionScript : MonoBehaviour
                 tutorialRightButtonAlpha = 0.4f;
             }
 
-            float alpha1 = tutorialRightButtonAlpha;
             Color newcolor1 = GUI.color;
-            newcolor1.a = alpha1;
+            newcolor1.a = tutorialRightButtonAlpha;
             GUI.color = newcolor1;
 
 				if (GUI.Button(new Rect(235, 15, 50, 64), string.Empty, rightBtnStyle))
 				{
 				}
            
-            float alpha0 = tutorialLeftButtonAlpha;
             Color newcolor0 = GUI.color;
-            newcolor0.a = alpha0;
+            newcolor0.a = tutorialLeftButtonAlpha;
             GUI.color = newcolor0;
 
             if (GUI.Button(new Rect(30, 15, 50, 64), string.Empty, leftBtnStyle))
@@ -192,9 +189,8 @@ public class TrackSelectionScript : MonoBehaviour
         }
         else if (windowID == 1)
         {
-            float alpha = 1.0f;
             Color newColor = GUI.color;
-            newColor.a = alpha;
+            newColor.a = 1.0f;
             GUI.color = newColor;
 
             switch (timerControl_int)
@@ -233,18 +229,16 @@ public class TrackSelectionScript : MonoBehaviour
                 tutorialRightButtonAlpha = 1.0f;
             }
 
-            float alpha1 = tutorialRightButtonAlpha;
             Color newcolor1 = GUI.color;
-            newcolor1.a = alpha1;
+            newcolor1.a = tutorialRightButtonAlpha;
             GUI.color = newcolor1;
 
             if (GUI.Button(new Rect(265, 16, 50, 64), string.Empty, rightBtnStyle))
                 if (timerControl_int < 2)
                     timerControl_int++;
 
-            float alpha0 = tutorialLeftButtonAlpha;
             Color newcolor0 = GUI.color;
-            newcolor0.a = alpha0;
+            newcolor0.a = tutorialLeftButtonAlpha;
             GUI.color = newcolor0;
 
             if (GUI.Button(new Rect(30, 15, 50, 64), string.Empty, leftBtnStyle))
@@ -271,9 +265,8 @@ public class TrackSelectionScript : MonoBehaviour
         else if (windowID == 2)
         {
 
-            float alpha = 1.0f;
             Color newColor = GUI.color;
-            newColor.a = alpha;
+            newColor.a = 1.0f;
             GUI.color = newColor; 
 
             switch (lapControl_int)
@@ -309,18 +302,16 @@ public class TrackSelectionScript : MonoBehaviour
                 tutorialRightButtonAlpha = 1.0f;
             }
 
-            float alpha1 = tutorialRightButtonAlpha;
             Color newcolor1 = GUI.color;
-            newcolor1.a = alpha1;
+            newcolor1.a = tutorialRightButtonAlpha;
             GUI.color = newcolor1;
 
             if (GUI.Button(new Rect(265, 16, 50, 64), string.Empty, rightBtnStyle))
                 if (lapControl_int < 3)
                     lapControl_int++;
 
-            float alpha0 = tutorialLeftButtonAlpha;
             Color newcolor0 = GUI.color;
-            newcolor0.a = alpha0;
+            newcolor0.a = tutorialLeftButtonAlpha;
             GUI.color = newcolor0;
 
             if (GUI.Button(new Rect(30, 15, 50, 64), string.Empty, leftBtnStyle))
@@ -338,9 +329,8 @@ public class TrackSelectionScript : MonoBehaviour
         else if (windowID == 3)
         {
 
-            float alpha = 1.0f;
             Color newColor = GUI.color;
-            newColor.a = alpha;
+            newColor.a = 1.0f;
             GUI.color = newColor; 
 
             switch (carColor_int)
@@ -391,18 +381,16 @@ public class TrackSelectionScript : MonoBehaviour
                 tutorialRightButtonAlpha = 1.0f;
             }
 
-            float alpha1 = tutorialRightButtonAlpha;
             Color newcolor1 = GUI.color;
-            newcolor1.a = alpha1;
+            newcolor1.a = tutorialRightButtonAlpha;
             GUI.color = newcolor1;
 
             if (GUI.Button(new Rect(265, 16, 50, 64), string.Empty, rightBtnStyle))
                 if (carColor_int < 6)
                     carColor_int++;
 
-            float alpha0 = tutorialLeftButtonAlpha;
             Color newcolor0 = GUI.color;
-            newcolor0.a = alpha0;
+            newcolor0.a = tutorialLeftButtonAlpha;
             GUI.color = newcolor0;
 
             if (GUI.Button(new Rect(30, 15, 50, 64), string.Empty, leftBtnStyle))
@@ -413,8 +401,6 @@ public class TrackSelectionScript : MonoBehaviour
 
     public virtual void loadingAnimation()
     {
-        GameObject goPlane = GameObject.Find("Plane");
-        GameObject goPointLight = GameObject.Find("Point light");
         GameObject goLoadingScreenImage = GameObject.Find("LoadingScreen");
         (goLoadingScreenImage.GetComponent(typeof(GUITexture)) as GUITexture).enabled = true;
 
@@ -425,7 +411,7 @@ public class TrackSelectionScript : MonoBehaviour
 
     public virtual IEnumerator gotoLevel()
     {
-        (gameObject.GetComponent<TrackSelectionScript>() as Behaviour).enabled = false;
+        gameObject.GetComponent<TrackSelectionScript>().enabled = false;
         if (timerControl_int == 0)
         {
             System.GC.Collect();  

@@ -55,17 +55,14 @@ public class TriggerScript : MonoBehaviour
 
     public void OnTriggerExit(Collider Car)
     {
-        bool directionIsCorrect = true;
-
-        if (Car.collider.gameObject.name == "Collider_Bottom" && TriggerDirectioncheck.directionCheck == directionIsCorrect)
+        if (Car.collider.gameObject.name == "Collider_Bottom" && TriggerDirectioncheck.directionCheck)
         {
             lap = lap + 1; //increase the lap count number
             LapText.text = "Lap: " + lap.ToString() + "/" + totalLap.ToString(); //update the lap status text
             TriggerDirectioncheck.directionCheck = false; //reset flag
 
             // prevent cheating - let driver finish the lap correctly
-            GameObject aFinishedCollier = GameObject.Find("FinishedCollider");
-            Destroy(aFinishedCollier);
+            Destroy(GameObject.Find("FinishedCollider"));
         }
     }
 
@@ -93,8 +90,7 @@ public class TriggerScript : MonoBehaviour
                     if (TimerFunction1.completedMilliSeconds < BestTimeScript.bestMilliSeconds)
                     {
                         // Update saved best time
-                        string time_Y = mathUtil.total_ms_TO_min_sec_ms(TimerFunction1.completedMilliSeconds);
-                        PlayerPrefs.SetString("_kBestTimeString", time_Y);
+                        PlayerPrefs.SetString("_kBestTimeString", mathUtil.total_ms_TO_min_sec_ms(TimerFunction1.completedMilliSeconds));
                         PlayerPrefs.SetInt("_kBestMilliSeconds", TimerFunction1.completedMilliSeconds);
                         BestTimeScript.bestMilliSeconds = TimerFunction1.completedMilliSeconds;
                         finishedLap = true;
@@ -104,8 +100,7 @@ public class TriggerScript : MonoBehaviour
                     else if (TimerFunction1.completedMilliSeconds > BestTimeScript.bestMilliSeconds)
                     {
                         // Keep the previous best time
-                        string time_X = mathUtil.total_ms_TO_min_sec_ms(BestTimeScript.bestMilliSeconds);
-                        PlayerPrefs.SetString("_kBestTimeString", time_X);
+                        PlayerPrefs.SetString("_kBestTimeString", mathUtil.total_ms_TO_min_sec_ms(BestTimeScript.bestMilliSeconds));
                         PlayerPrefs.SetInt("_kBestMilliSeconds", BestTimeScript.bestMilliSeconds);
                         Car.gameOver = true;
                         finishedLap = false;

@@ -23,44 +23,43 @@ public class TutorialScript : MonoBehaviour
 
     public void OnGUI()
     {
-        GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), backTexture);
+        GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), backTexture);
 
-        int imgNo_Y = imgNo;
-        if (imgNo_Y == 1)
+        if (imgNo == 1)
         {
-            GUI.DrawTexture(new Rect(10f, 10f, (float)(Screen.width - 20), (float)(Screen.height - 20)), imgAbout);
+            GUI.DrawTexture(new Rect(10f, 10f, Screen.width - 20, Screen.height - 20), imgAbout);
         }
-        else if (imgNo_Y == 2)
+        else if (imgNo == 2)
         {
-            GUI.DrawTexture(new Rect(10f, 10f, (float)(Screen.width - 20), (float)(Screen.height - 20)), imgControls1);
+            GUI.DrawTexture(new Rect(10f, 10f, Screen.width - 20, Screen.height - 20), imgControls1);
         }
-        else if (imgNo_Y == 3)
+        else if (imgNo == 3)
         {
-            GUI.DrawTexture(new Rect(10f, 10f, (float)(Screen.width - 20), (float)(Screen.height - 20)), imgControls2);
+            GUI.DrawTexture(new Rect(10f, 10f, Screen.width - 20, Screen.height - 20), imgControls2);
         }
-        else if (imgNo_Y == 4)
+        else if (imgNo == 4)
         {
-            GUI.DrawTexture(new Rect(10f, 10f, (float)(Screen.width - 20), (float)(Screen.height - 20)), imgOtherControls);
+            GUI.DrawTexture(new Rect(10f, 10f, Screen.width - 20, Screen.height - 20), imgOtherControls);
         }
-        else if (imgNo_Y == 5)
+        else if (imgNo == 5)
         {
-            GUI.DrawTexture(new Rect(10f, 10f, (float)(Screen.width - 20), (float)(Screen.height - 20)), imgGameMode);
+            GUI.DrawTexture(new Rect(10f, 10f, Screen.width - 20, Screen.height - 20), imgGameMode);
         }
-        else if (imgNo_Y == 6)
+        else if (imgNo == 6)
         {
-            GUI.DrawTexture(new Rect(10f, 10f, (float)(Screen.width - 20), (float)(Screen.height - 20)), imgDrift);
+            GUI.DrawTexture(new Rect(10f, 10f, Screen.width - 20, Screen.height - 20), imgDrift);
         }
         else
         {
-            if (imgNo_Y == 7)
+            if (imgNo == 7)
             {
-                GUI.DrawTexture(new Rect(10f, 10f, (float)(Screen.width - 20), (float)(Screen.height - 20)), imgSoundControls);
+                GUI.DrawTexture(new Rect(10f, 10f, Screen.width - 20, Screen.height - 20), imgSoundControls);
             }
         }
 
-        float scale_x = (float)Screen.width / 480f;
-        float scale_y = (float)Screen.height / 320f;
-        GUI.matrix = Matrix4x4.TRS(new Vector3((float)0, (float)0, (float)0), Quaternion.identity, new Vector3(scale_x, scale_y, 1f));
+        float scale_x = Screen.width / 480f;
+        float scale_y = Screen.height / 320f;
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale_x, scale_y, 1f));
 
         if (GUI.Button(new Rect(176f, 268f, 120f, 32f), string.Empty, customGuiStyle_menu))
         {

@@ -12,9 +12,8 @@ public class UpdateDeviceOrientation : MonoBehaviour
     private bool isAndroid;
     private int iAD_height_gap;
     public virtual IEnumerator Start() {
-        var target_fps = 40;
         System.GC.Collect();
-        Application.targetFrameRate = target_fps;
+        Application.targetFrameRate = 40;
         iAD_height_gap = 0;
         isAndroid = false;
         yield return null;

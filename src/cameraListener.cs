@@ -19,7 +19,6 @@ public class cameraListener : MonoBehaviour
             allSoundsControl_int = 1;
             PlayerPrefs.SetInt("_kAllSoundsOption", 1);
         }
-        var audioListener = (AudioListener)GameObject.Find("Main_Camera").GetComponent(typeof(AudioListener));
         if (allSoundsControl_int == 0)
             AudioListener.volume = 0;
         else

@@ -38,36 +38,26 @@ public class inputControl_steering:MonoBehaviour
    public virtual void Update()
    {
       Color paddle_down_color;
-      float paddle_down_alpha;
       Color paddle_up_color;
-      float paddle_up_alpha;
       Color paddle_down_color_0;
-      float paddle_down_alpha_0;
       Color paddle_up_color_0;
-      float paddle_up_alpha_0;
       Color paddle_down_color_1;
-      float paddle_down_alpha_1;
       Color paddle_up_color_1;
-      float paddle_up_alpha_1;
       Color paddle_down_color_2;
-      float paddle_down_alpha_2;
       Color paddle_up_color_2;
-      float paddle_up_alpha_2;
       toggleSteeringRenderer();
       togglePaddleControls();
-      myRect = new Rect(Screen.width / 64, (float)0, Screen.width / 2.06F, Screen.width / 5.3F);
+      myRect = new Rect(Screen.width / 64, 0, Screen.width / 2.06F, Screen.width / 5.3F);
       int i_count = Input.touchCount;
       if (i_count <= 0)
       {
          reset_Steering();
          reset_Throttle();
-         float PADDLE_DOWN_ALPHA = (float)0.2;
          paddle_down_color = PaddleDown.color;
-         paddle_down_color.a = paddle_down_alpha = PADDLE_DOWN_ALPHA;
+         paddle_down_color.a = 0.2f;
          PaddleDown.color = paddle_down_color;
-         float PADDLE_UP_ALPHA = (float)0.2;
          paddle_up_color = PaddleUp.color;
-         paddle_up_color.a = paddle_up_alpha = PADDLE_UP_ALPHA;
+         paddle_up_color.a = 0.2f;
          PaddleUp.color = paddle_up_color;
       }
        else
@@ -81,13 +71,11 @@ public class inputControl_steering:MonoBehaviour
                {
                   if (PaddleDown.HitTest(touch.position) && !(throttle_power > 1))
                   {
-                     int PADDLE_DOWN = 1;
                      paddle_down_color_0 = PaddleDown.color;
-                     paddle_down_color_0.a = paddle_down_alpha_0 = PADDLE_DOWN;
+                     paddle_down_color_0.a = 1;
                      PaddleDown.color = paddle_down_color_0;
-                     float PADDLE_UP_ALPHA = (float)0.2;
                      paddle_up_color_0 = PaddleUp.color;
-                     paddle_up_color_0.a = paddle_up_alpha_0 = PADDLE_UP_ALPHA;
+                     paddle_up_color_0.a = 0.2f;
                      PaddleUp.color = paddle_up_color_0;
                      if (!(lerpAmt > 1))
                         lerpAmt += Time.deltaTime / timeToMove;
@@ -96,13 +84,11 @@ public class inputControl_steering:MonoBehaviour
                   }
                   if (PaddleUp.HitTest(touch.position) && !(throttle_power > 1))
                   {
-                     float PADDLE_DOWN_ALPHA = (float)0.2;
                      paddle_down_color_1 = PaddleDown.color;
-                     paddle_down_color_1.a = paddle_down_alpha_1 = PADDLE_DOWN_ALPHA;
+                     paddle_down_color_1.a = 0.2f;
                      PaddleDown.color = paddle_down_color_1;
-                     int PADDLE_UP = 1;
                      paddle_up_color_1 = PaddleUp.color;
-                     paddle_up_color_1.a = paddle_up_alpha_1 = PADDLE_UP;
+                     paddle_up_color_1.a = 1;
                      PaddleUp.color = paddle_up_color_1;
                      if (!(lerpAmt > 1))
                         lerpAmt += Time.deltaTime / timeToMove;
@@ -111,31 +97,29 @@ public class inputControl_steering:MonoBehaviour
                }
                 else
                {
-                  float PADDLE_DOWN_ALPHA = (float)0.2;
                   paddle_down_color_2 = PaddleDown.color;
-                  paddle_down_color_2.a = paddle_down_alpha_2 = PADDLE_DOWN_ALPHA;
+                  paddle_down_color_2.a = 0.2f;
                   PaddleDown.color = paddle_down_color_2;
-                  float PADDLE_UP_ALPHA = (float)0.2;
                   paddle_up_color_2 = PaddleUp.color;
-                  paddle_up_color_2.a = paddle_up_alpha_2 = PADDLE_UP_ALPHA;
+                  paddle_up_color_2.a = 0.2f;
                   PaddleUp.color = paddle_up_color_2;
                   reset_Throttle();
                }
                if (myRect.Contains(touch.position))
                {
                   if (!(touch.deltaPosition.x >= 0))
-                     if (transform.localEulerAngles.z > (float)280 || !(transform.localEulerAngles.z >= 30))
+                     if (transform.localEulerAngles.z > 280 || !(transform.localEulerAngles.z >= 30))
                      {
-                        xMove1 = Mathf.Clamp(touch.deltaPosition.magnitude, (float)0.01, (float)0.04);
-                        transform.Rotate((float)0, (float)0, (float)100 * xMove1);
-                        steer = Mathf.Clamp((float)3.76 * transform.localRotation.z, (float) - 1, (float)0);
+                        xMove1 = Mathf.Clamp(touch.deltaPosition.magnitude, 0.01f, 0.04f);
+                        transform.Rotate(0, 0, 100 * xMove1);
+                        steer = Mathf.Clamp(3.76f * transform.localRotation.z, -1, 0);
                      }
                   if (!(touch.deltaPosition.x <= 0))
-                     if (transform.localEulerAngles.z > (float)330 || !(transform.localEulerAngles.z >= 32))
+                     if (transform.localEulerAngles.z > 330 || !(transform.localEulerAngles.z >= 32))
                      {
-                        xMove = Mathf.Clamp(touch.deltaPosition.magnitude, (float)0.01, (float)0.04);
-                        transform.Rotate((float)0, (float)0, (float) - 100 * xMove);
-                        steer = Mathf.Clamp((float)3.55 * transform.localRotation.z, (float)0, (float)1);
+                        xMove = Mathf.Clamp(touch.deltaPosition.magnitude, 0.01f, 0.04f);
+                        transform.Rotate(0, 0, -100 * xMove);
+                        steer = Mathf.Clamp(3.55f * transform.localRotation.z, 0, 1);
                      }
                }
                 else
@@ -162,13 +146,11 @@ public class inputControl_steering:MonoBehaviour
                   {
                      if (PaddleDown.HitTest(touch.position) && !(throttle_power > 1))
                      {
-                        int PADDLE_DOWN = 1;
                         paddle_down_color_0 = PaddleDown.color;
-                        paddle_down_color_0.a = paddle_down_alpha_0 = PADDLE_DOWN;
+                        paddle_down_color_0.a = 1;
                         PaddleDown.color = paddle_down_color_0;
-                        float PADDLE_UP_ALPHA = (float)0.2;
                         paddle_up_color_0 = PaddleUp.color;
-                        paddle_up_color_0.a = paddle_up_alpha_0 = PADDLE_UP_ALPHA;
+                        paddle_up_color_0.a = 0.2f;
                         PaddleUp.color = paddle_up_color_0;
                         if (!(lerpAmt > 1))
                            lerpAmt += Time.deltaTime / timeToMove;
@@ -177,13 +159,11 @@ public class inputControl_steering:MonoBehaviour
                      }
                      if (PaddleUp.HitTest(touch.position) && !(throttle_power > 1))
                      {
-                        float PADDLE_DOWN_ALPHA = (float)0.2;
                         paddle_down_color_1 = PaddleDown.color;
-                        paddle_down_color_1.a = paddle_down_alpha_1 = PADDLE_DOWN_ALPHA;
+                        paddle_down_color_1.a = 0.2f;
                         PaddleDown.color = paddle_down_color_1;
-                        int PADDLE_UP = 1;
                         paddle_up_color_1 = PaddleUp.color;
-                        paddle_up_color_1.a = paddle_up_alpha_1 = PADDLE_UP;
+                        paddle_up_color_1.a = 1;
                         PaddleUp.color = paddle_up_color_1;
                         if (!(lerpAmt > 1))
                            lerpAmt += Time.deltaTime / timeToMove;
@@ -196,18 +176,18 @@ public class inputControl_steering:MonoBehaviour
                   if (myRect.Contains(touch.position) && firstTouchOnWheel)
                   {
                      if (!(touch.deltaPosition.x >= 0))
-                        if (transform.localEulerAngles.z > (float)280 || !(transform.localEulerAngles.z >= 30))
+                        if (transform.localEulerAngles.z > 280 || !(transform.localEulerAngles.z >= 30))
                         {
-                           xMove1 = Mathf.Clamp(touch.deltaPosition.magnitude, (float)0.01, (float)0.03);
-                           transform.Rotate((float)0, (float)0, (float)100 * xMove1);
-                           steer = Mathf.Clamp((float)2.76 * transform.localRotation.z, (float) - 1, (float)0);
+                           xMove1 = Mathf.Clamp(touch.deltaPosition.magnitude, 0.01f, 0.03f);
+                           transform.Rotate(0, 0, 100 * xMove1);
+                           steer = Mathf.Clamp(2.76f * transform.localRotation.z, -1, 0);
                         }
                      if (!(touch.deltaPosition.x <= 0))
-                        if (transform.localEulerAngles.z > (float)330 || !(transform.localEulerAngles.z >= 32))
+                        if (transform.localEulerAngles.z > 330 || !(transform.localEulerAngles.z >= 32))
                         {
-                           xMove = Mathf.Clamp(touch.deltaPosition.magnitude, (float)0.01, (float)0.03);
-                           transform.Rotate((float)0, (float)0, (float) - 100 * xMove);
-                           steer = Mathf.Clamp((float)2.55 * transform.localRotation.z, (float)0, (float)1);
+                           xMove = Mathf.Clamp(touch.deltaPosition.magnitude, 0.01f, 0.03f);
+                           transform.Rotate(0, 0, -100 * xMove);
+                           steer = Mathf.Clamp(2.55f * transform.localRotation.z, 0, 1);
                         }
                   }
                    else
@@ -217,13 +197,11 @@ public class inputControl_steering:MonoBehaviour
                   {
                      if (PaddleDown.HitTest(touch2.position) && !(throttle_power > 1))
                      {
-                        int PADDLE_DOWN = 1;
                         paddle_down_color_1 = PaddleDown.color;
-                        paddle_down_color_1.a = paddle_down_alpha_1 = PADDLE_DOWN;
+                        paddle_down_color_1.a = 1;
                         PaddleDown.color = paddle_down_color_1;
-                        float PADDLE_UP_ALPHA = (float)0.2;
                         paddle_up_color_1 = PaddleUp.color;
-                        paddle_up_color_1.a = paddle_up_alpha_1 = PADDLE_UP_ALPHA;
+                        paddle_up_color_1.a = 0.2f;
                         PaddleUp.color = paddle_up_color_1;
                         if (!(lerpAmt > 1))
                            lerpAmt += Time.deltaTime / timeToMove;
@@ -232,13 +210,11 @@ public class inputControl_steering:MonoBehaviour
                      }
                      if (PaddleUp.HitTest(touch2.position) && !(throttle_power > 1))
                      {
-                        float PADDLE_DOWN_ALPHA = (float)0.2;
                         paddle_down_color_2 = PaddleDown.color;
-                        paddle_down_color_2.a = paddle_down_alpha_2 = PADDLE_DOWN_ALPHA;
+                        paddle_down_color_2.a = 0.2f;
                         PaddleDown.color = paddle_down_color_2;
-                        int PADDLE_UP = 1;
                         paddle_up_color_2 = PaddleUp.color;
-                        paddle_up_color_2.a = paddle_up_alpha_2 = PADDLE_UP;
+                        paddle_up_color_2.a = 1;
                         PaddleUp.color = paddle_up_color_2;
                         if (!(lerpAmt > 1))
                            lerpAmt += Time.deltaTime / timeToMove;
@@ -251,18 +227,18 @@ public class inputControl_steering:MonoBehaviour
                   if (myRect.Contains(touch2.position) && !firstTouchOnWheel)
                   {
                      if (!(touch2.deltaPosition.x >= 0))
-                        if (transform.localEulerAngles.z > (float)280 || !(transform.localEulerAngles.z >= 30))
+                        if (transform.localEulerAngles.z > 280 || !(transform.localEulerAngles.z >= 30))
                         {
-                           xMove1 = Mathf.Clamp(touch2.deltaPosition.magnitude, (float)0.01, (float)0.04);
-                           transform.Rotate((float)0, (float)0, (float)100 * xMove1);
-                           steer = Mathf.Clamp((float)3.76 * transform.localRotation.z, (float) - 1, (float)0);
+                           xMove1 = Mathf.Clamp(touch2.deltaPosition.magnitude, 0.01f, 0.04f);
+                           transform.Rotate(0, 0, 100 * xMove1);
+                           steer = Mathf.Clamp(3.76f * transform.localRotation.z, -1, 0);
                         }
                      if (!(touch2.deltaPosition.x <= 0))
-                        if (transform.localEulerAngles.z > (float)330 || !(transform.localEulerAngles.z >= 32))
+                        if (transform.localEulerAngles.z > 330 || !(transform.localEulerAngles.z >= 32))
                         {
-                           xMove = Mathf.Clamp(touch2.deltaPosition.magnitude, (float)0.01, (float)0.04);
-                           transform.Rotate((float)0, (float)0, (float) - 100 * xMove);
-                           steer = Mathf.Clamp((float)3.55 * transform.localRotation.z, (float)0, (float)1);
+                           xMove = Mathf.Clamp(touch2.deltaPosition.magnitude, 0.01f, 0.04f);
+                           transform.Rotate(0, 0, -100 * xMove);
+                           steer = Mathf.Clamp(3.55f * transform.localRotation.z, 0, 1);
                         }
                   }
                    else
@@ -276,7 +252,6 @@ public class inputControl_steering:MonoBehaviour
    public virtual void toggleSteeringRenderer()
    {
       int steeringOption;
-      steeringOption = new int();
       if (PlayerPrefs.HasKey("_kSteerOption"))
          steeringOption = PlayerPrefs.GetInt("_kSteerOption");
        else
@@ -293,7 +268,6 @@ public class inputControl_steering:MonoBehaviour
    public virtual void togglePaddleControls()
    {
       int paddleOption;
-      paddleOption = new int();
       if (PlayerPrefs.HasKey("_kThrottleOption"))
          paddleOption = PlayerPrefs.GetInt("_kThrottleOption");
        else

@@ -53,8 +53,8 @@ public class inputControl_stick : MonoBehaviour
         int screenWidth = Screen.width;
         int screenHeight = Screen.height;
 
-        steerX = 0.0f * (float)screenWidth;
-        steerY = 0 * (float)screenHeight;
+        steerX = 0.0f * screenWidth;
+        steerY = 0 * screenHeight;
 
         steerWidth = 0.625f * screenWidth;
         steerHeight = 0.25f * screenHeight;
@@ -62,7 +62,7 @@ public class inputControl_stick : MonoBehaviour
         SteerRect = new Rect(steerX, steerY, steerWidth, steerHeight);
 
         throttleX = 0.75f * screenWidth;
-        throttleY = 0.0f * (float)screenHeight;
+        throttleY = 0.0f * screenHeight;
         throttleWidth = 0.25f * screenWidth;
         throttleHeight = 1.00f * screenHeight;
 
