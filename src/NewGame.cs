@@ -94,8 +94,8 @@ public class NewGame : MonoBehaviour
                 if (GameObject.Find("Pause_Texture").GetComponent<GUITexture>().HitTest(touch.position))
                     break;
             }
-            var myPause_texture = GameObject.Find("Pause_Texture").GetComponent<GUITexture>().HitTest(touch.position);
-            if (myPause_texture) {
+            var pauseTouched = GameObject.Find("Pause_Texture").GetComponent<GUITexture>().HitTest(touch.position);
+            if (pauseTouched) {
                 GameObject.Find("_ScriptsObject").GetComponent<PauseMenuScript>().enabled = true;
                 GameObject.Find("_ScriptsObject").GetComponent<NewGame>().enabled = false;
                 GameObject.Find("Car").GetComponent<Car>().enabled = false;

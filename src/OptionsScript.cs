@@ -49,9 +49,9 @@ public class OptionsScript :  MonoBehaviour{
 	public GUIStyle rightBtnStyle;
 	public GUIStyle leftBtnStyle;
 	
-	bool w0=false;
-	bool w1=false;
-	bool w2=false;
+	bool winSounds=false;
+	bool winControls=false;
+	bool winIpod=false;
 	
 	public GUIStyle GuiStyleWindow_sounds;
 	public GUIStyle GuiStyleWindow_controls;
@@ -66,7 +66,7 @@ public class OptionsScript :  MonoBehaviour{
 		checkPlatform();
 
 		GetDataFromPlayerPrefs();	
-		w0=false;
+		winSounds=false;
 
 		
 	}
@@ -165,21 +165,21 @@ public class OptionsScript :  MonoBehaviour{
 			
 			
 			if(GUI.Button( new Rect(5,225-iAD_height_gap,115,135),string.Empty, customGuiStyle_sounds)) {
-				w1 = false;
-				w0=true;
-				w2 = false;
+				winControls = false;
+				winSounds=true;
+				winIpod = false;
 			}
 			
 			if(GUI.Button( new Rect(125,225-iAD_height_gap,115,135),string.Empty, customGuiStyle_controls)) {
-				w0 = false;
-				w1 = true;
-				w2 = false;
+				winSounds = false;
+				winControls = true;
+				winIpod = false;
 			}
 			
 			if(GUI.Button( new Rect(245,225-iAD_height_gap,115,135),string.Empty, customGuiStyle_ipod)) {
-				w0 = false;
-				w1 = false;
-				w2 = true;
+				winSounds = false;
+				winControls = false;
+				winIpod = true;
 			}
 			
 			if(GUI.Button( new Rect(365,225-iAD_height_gap,115,135),string.Empty, customGuiStyle_done)) {
@@ -192,13 +192,13 @@ public class OptionsScript :  MonoBehaviour{
 			
 			
 			if(GUI.Button( new Rect(40,225-iAD_height_gap,115,135),string.Empty, customGuiStyle_sounds)) {
-				w1=false;w0=true;
-				w2 = false;
+				winControls=false;winSounds=true;
+				winIpod = false;
 			}
 			
 			if(GUI.Button(new Rect(180,225-iAD_height_gap,115,135),string.Empty, customGuiStyle_controls)){
-				w0 = false;w1=true;
-				w2 = false;
+				winSounds = false;winControls=true;
+				winIpod = false;
 			}
 			
 			if(GUI.Button( new Rect(330,225-iAD_height_gap,115,135),string.Empty, customGuiStyle_done)) {
@@ -224,7 +224,7 @@ public class OptionsScript :  MonoBehaviour{
 		
 		theOptionsMenu();
 		
-		if(w0) {
+		if(winSounds) {
 			//Window #1 - SOUNDS
 			GUI.Window(0, //this is the window ID
 			           new Rect(80,20,320,220), // window rectangle
@@ -233,7 +233,7 @@ public class OptionsScript :  MonoBehaviour{
 			           GuiStyleWindow_sounds); //custom style for window background
 		}
 		
-		else if(w1) {
+		else if(winControls) {
 			//Window #2 - CONTROLS
 			GUI.Window(1, //this is the window ID
 			           new Rect(80,20,320,220), // window rectangle
@@ -242,7 +242,7 @@ public class OptionsScript :  MonoBehaviour{
 			           GuiStyleWindow_controls); //custom style for window background
 		}
 		
-		else if(w2) {
+		else if(winIpod) {
 			//Window #3 - iPod
 			GUI.Window(2, //this is the window ID
 			           new Rect(80,20,320,220), // window rectangle

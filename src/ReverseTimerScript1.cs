@@ -21,7 +21,7 @@ public class ReverseTimerScript1 : MonoBehaviour {
 	float sec;
 	float mins;
 	int ms;
-	int ms1;	
+	int wholeSec;	
 	
 	
 	// Use this for initialization
@@ -64,8 +64,8 @@ public class ReverseTimerScript1 : MonoBehaviour {
 			mins=mins-1;
 			sec=0;
 		}
-		ms1=(int)sec;
-		ms=(int)(100*(sec-ms1));
+		wholeSec=(int)sec;
+		ms=(int)(100*(sec-wholeSec));
 
 		if((59-sec)<0)
 		{

@@ -13,7 +13,7 @@ public class ScoreBoard : MonoBehaviour {
  
 	
 	static int i = 0, j = 0;
-	int mno = 1;
+	int flashFrame = 1;
 	static int tempBlink = 0, tempPos = 0, numberOfPlayer = 0;
 	public int []positions;
 	
@@ -91,7 +91,7 @@ public class ScoreBoard : MonoBehaviour {
 		numberOfPlayer = 0;
 		countPrefs = 0;
 		
-		mno = 1;
+		flashFrame = 1;
 		str = new string [3];
 		str[0] = str[1] = str[2] = "";
 		display = true;
@@ -356,15 +356,15 @@ public class ScoreBoard : MonoBehaviour {
 		{
 			yield return new WaitForSeconds(0.5f);
 			display = true;
-			if (mno == 1)
+			if (flashFrame == 1)
 			{
 				animate_Tex2D = one1;
-				mno = 2;
+				flashFrame = 2;
 			}
-			else if (mno == 2)
+			else if (flashFrame == 2)
 			{
 				animate_Tex2D = two;
-				mno = 1;
+				flashFrame = 1;
 			}
 			
 			yield return new WaitForSeconds(0.5f);

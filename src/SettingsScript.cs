@@ -28,8 +28,8 @@ public class SettingsScript : MonoBehaviour
 	private int throttleControl_int;
 	private int allSoundsControl_int;
 	
-	private bool w0;
-	private bool w1;
+	private bool winSounds;
+	private bool winControls;
 	
 	//styles for custom GUI components
 	public GUIStyle customGuiStyle_sounds;
@@ -48,7 +48,7 @@ public class SettingsScript : MonoBehaviour
 		
                         GetDataFromPlayerPrefs();
                         iAD_height_gap = 0;
-                        w0 = false;
+                        winSounds = false;
                     }
 
         public void GetDataFromPlayerPrefs()
@@ -121,12 +121,12 @@ public class SettingsScript : MonoBehaviour
 	public void  theOptionsMenu (){
 		//Settings Buttons		
 		if (GUI.Button(new Rect(15,(225 - iAD_height_gap),135,135), "",customGuiStyle_sounds)) {
-			w1 = false;
-			w0= true;
+			winControls = false;
+			winSounds= true;
 		}
 		if (GUI.Button(new Rect(170,(225 - iAD_height_gap),135,135), "",customGuiStyle_controls)) {
-			w0 = false;
-			w1 = true;
+			winSounds = false;
+			winControls = true;
 		}
 		if (GUI.Button(new Rect(330,(225 - iAD_height_gap),135,135), "",customGuiStyle_done)) {
 			GameObject.Find("Main Camera").GetComponent<MainMenu>().enabled = true;
@@ -149,11 +149,11 @@ public class SettingsScript : MonoBehaviour
 		theOptionsMenu();
 		//display sound or control window
 		
-		if (w0)
+		if (winSounds)
 		{
 			GUI.Window(0, new Rect(80,20,320,220),  DoMyWindow, "", GuiStyleWindow_sounds);
 		}
-		else if (w1)
+		else if (winControls)
 		{
 			GUI.Window(1, new Rect(80,20,320,220),  DoMyWindow, "", GuiStyleWindow_controls);
 		}

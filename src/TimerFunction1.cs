@@ -10,7 +10,7 @@ public class TimerFunction1 : MonoBehaviour
 	public static int mins;
 	[NonSerialized]
 	public static float ms;
-	private int mscheck;
+	private int wholeSec;
 	private float finalsec;
 	[NonSerialized]
 	public static int completedMilliSeconds;
@@ -58,8 +58,8 @@ public class TimerFunction1 : MonoBehaviour
     {
         mins = (int)(sec / 60);
         finalsec = sec - mins * 60;
-        mscheck = (int)sec;
-        ms = 100 * (sec - mscheck);
+        wholeSec = (int)sec;
+        ms = 100 * (sec - wholeSec);
         string min = null;
         string fsec = null;
         string fms = null;

@@ -53,9 +53,9 @@ public class TriggerScript : MonoBehaviour
         LapText = GameObject.Find("_LapText").GetComponent<GUIText>();
     }
 
-    public void OnTriggerExit(Collider Car)
+    public void OnTriggerExit(Collider other)
     {
-        if (Car.collider.gameObject.name == "Collider_Bottom" && TriggerDirectioncheck.directionCheck)
+        if (other.collider.gameObject.name == "Collider_Bottom" && TriggerDirectioncheck.directionCheck)
         {
             lap = lap + 1; //increase the lap count number
             LapText.text = "Lap: " + lap.ToString() + "/" + totalLap.ToString(); //update the lap status text

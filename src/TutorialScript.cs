@@ -88,9 +88,9 @@ public class TutorialScript : MonoBehaviour
             }
         }
 
-        Color colly = GUI.color;
-        colly.a = throttleRightButtonAlpha;
-        GUI.color = colly;
+        Color rightButtonColor = GUI.color;
+        rightButtonColor.a = throttleRightButtonAlpha;
+        GUI.color = rightButtonColor;
 
         if (GUI.Button(new Rect(435f, 128f, 35f, 64f), string.Empty, rightBtnStyle))
         {
@@ -100,9 +100,9 @@ public class TutorialScript : MonoBehaviour
             }
         }
 
-        Color colliny = GUI.color;
-        colliny.a = throttleLeftButtonAlpha;
-        GUI.color = colliny;
+        Color leftButtonColor = GUI.color;
+        leftButtonColor.a = throttleLeftButtonAlpha;
+        GUI.color = leftButtonColor;
 
         if (GUI.Button(new Rect(14f, 128f, 35f, 64f), string.Empty, leftBtnStyle))
         {

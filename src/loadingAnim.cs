@@ -5,12 +5,12 @@ public class loadingAnim : MonoBehaviour {
 	
 	public Texture2D menuTexture;
 	public Texture2D menuLoadingTexture;
-	GUITexture t1;
+	GUITexture loadingGuiTexture;
 	
 	
 	public virtual void Start () {
 		
-		t1= (GUITexture)gameObject.GetComponent(typeof(GUITexture));
+		loadingGuiTexture= (GUITexture)gameObject.GetComponent(typeof(GUITexture));
 		
 	}
 	
@@ -18,9 +18,9 @@ public class loadingAnim : MonoBehaviour {
 		
 		
 		if((Time.time%1.5f) < 0.5f)
-			t1.texture = menuTexture;
+			loadingGuiTexture.texture = menuTexture;
 		else
-			t1.texture = menuLoadingTexture;
+			loadingGuiTexture.texture = menuLoadingTexture;
 		
 		
 	}
