@@ -98,7 +98,7 @@ public class PauseMenuScript : MonoBehaviour {
 		//this is for adapting to resolution changes
 		float rWidth = Screen.width / 480.0f;
 		float rHeight = Screen.height / 320.0f;
-		GUI.matrix = Matrix4x4.TRS (new Vector3(0,0,0), Quaternion.identity,  new Vector3 (rWidth, rHeight, 1));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity,  new Vector3 (rWidth, rHeight, 1));
 		
 		
 		//Menu

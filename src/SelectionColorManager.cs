@@ -53,7 +53,7 @@ public class SelectionColorManager : MonoBehaviour
                         float widthscale = Screen.width/480.0f;
                         float heightscale = Screen.height/320.0f;
 		
-                        GUI.matrix = Matrix4x4.TRS(new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity, new Vector3(widthscale, heightscale, 1.0f));
+                        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(widthscale, heightscale, 1.0f));
                         GUI.Window(0, new Rect(90,35,320,100), DoMyWindow, "", customGuiStyleWindow);
 		if(GUI.Button(new Rect(16,16,55,70),"Back",customGuiStyleBackButton))
 		{

@@ -143,7 +143,7 @@ public class SettingsScript : MonoBehaviour
                         float widthscale = Screen.width/480.0f;
                         float heightscale = Screen.height/320.0f;
 		
-                        GUI.matrix = Matrix4x4.TRS(new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity, new Vector3(widthscale, heightscale, 1.0f));
+                        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(widthscale, heightscale, 1.0f));
 		
 		//display option window
 		theOptionsMenu();

@@ -76,7 +76,7 @@ public class TrackSelectionScript : MonoBehaviour
     {
 		float aspectX = Screen.width / 480f;
 		float aspectY = Screen.height / 320f;
- 		GUI.matrix = Matrix4x4.TRS (new Vector3 (0,0,0), Quaternion.identity, new Vector3 (aspectX, aspectY, 1));  
+ 		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (aspectX, aspectY, 1));  
  
         if (winTrack)
             GUI.Window(0, new Rect(67, 35, 320, 270), DoMyWindow, string.Empty, customGuiStyleWindow_mode);
