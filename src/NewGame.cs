@@ -105,6 +105,4 @@ public class NewGame : MonoBehaviour
             }
         }
     }
-    public virtual void Main() {
-    }
 }

@@ -548,6 +548,4 @@ public class OptionsScript :  MonoBehaviour{
 			}
 		}
 	}
-	public virtual void Main () {
-	}
 }

@@ -104,8 +104,4 @@ public class PauseMenuScript : MonoBehaviour {
 		//Menu
 		StartCoroutine (thePauseMenu());	
 	}
-	
-	
-	public virtual void Main () {
-	}
 }

@@ -57,6 +57,4 @@ public class UpdateDeviceOrientation : MonoBehaviour
         else if (orientation == DeviceOrientation.LandscapeRight)
             Screen.orientation = ScreenOrientation.LandscapeRight;
     }
-    public virtual void Main() {
-    }
 }

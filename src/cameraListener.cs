@@ -24,6 +24,4 @@ public class cameraListener : MonoBehaviour
         else
             AudioListener.volume = 1;
     }
-    public virtual void Main() {
-    }
 }

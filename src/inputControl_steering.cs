@@ -308,8 +308,4 @@ public class inputControl_steering:MonoBehaviour
    {
       return throttle_power;
    }
-
-   public virtual void Main()
-   {
-   }
 }

@@ -24,7 +24,4 @@ public class loadingAnim : MonoBehaviour {
 		
 		
 	}
-	
-	public virtual void Main () {
-	}
 }

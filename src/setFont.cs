@@ -41,7 +41,4 @@ public class setFont : MonoBehaviour {
 			trackTimer_GuiText.transform.localPosition = new Vector3(-1.29f,2.08f,-0.87f);
 		}	
 	}
-
-	public virtual void Main () {
-	}
 }

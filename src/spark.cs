@@ -59,6 +59,4 @@ public class spark : MonoBehaviour
                 Destroy(GameObject.Find("mySpark"));
         }
     }
-    public virtual void Main() {
-    }
 }

@@ -11,6 +11,4 @@ public class spark_selfDestroy : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         Destroy(gameObject);
     }
-    public virtual void Main() {
-    }
 }
