@@ -171,25 +171,25 @@ public class TriggerDirectioncheck : MonoBehaviour
                     }
                 }
 
-                string name = null;
+                string labelName = null;
 
                 if (gameObject.name == "Car")
                 {
-                    name = "name_" + gameObject.name;
-                    ((TextMesh)GameObject.Find(name).GetComponent(typeof(TextMesh))).text = grade_buggyA.ToString();
-                    GameObject.Find(name).renderer.material.color = Color.yellow;
+                    labelName = "name_" + gameObject.name;
+                    ((TextMesh)GameObject.Find(labelName).GetComponent(typeof(TextMesh))).text = grade_buggyA.ToString();
+                    GameObject.Find(labelName).renderer.material.color = Color.yellow;
                 }
                 else if (gameObject.name == "Car_AI_B")
                 {
-                    name = "name_" + gameObject.name;
-                    ((TextMesh)GameObject.Find(name).GetComponent(typeof(TextMesh))).text = grade_buggyB.ToString();
-                    GameObject.Find(name).renderer.material.color = Color.yellow;
+                    labelName = "name_" + gameObject.name;
+                    ((TextMesh)GameObject.Find(labelName).GetComponent(typeof(TextMesh))).text = grade_buggyB.ToString();
+                    GameObject.Find(labelName).renderer.material.color = Color.yellow;
                 }
                 else if (gameObject.name == "Car_AI_C")
                 {
-                    name = "name_" + gameObject.name;
-                    ((TextMesh)GameObject.Find(name).GetComponent(typeof(TextMesh))).text = grade_buggyC.ToString();
-                    GameObject.Find(name).renderer.material.color = Color.yellow;
+                    labelName = "name_" + gameObject.name;
+                    ((TextMesh)GameObject.Find(labelName).GetComponent(typeof(TextMesh))).text = grade_buggyC.ToString();
+                    GameObject.Find(labelName).renderer.material.color = Color.yellow;
                 }
                 RaceStats_GUIText.text = "Pos: " + grade_buggyA.ToString() + "/3";
 
