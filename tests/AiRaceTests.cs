@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 12: the race against two cars in level 6.
+// The race against two cars in level 6.
 public class AiRaceTests
 {
 	static string Label(string car) { return Play.Get<TextMesh>("name_" + car).text; }

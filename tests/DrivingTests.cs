@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 6 (driving with each control scheme and the brake) in a time-attack race at 480x320.
+// Driving with each control scheme and the brake, in a time-attack race at 480x320.
 public class DrivingTests
 {
 	static Car_Controls Controls { get { return Play.Get<Car_Controls>("Car"); } }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 13: fonts for small screens, sounds at the start, sparks on walls, the cameras and the map marker.
+// The race HUD and effects: fonts for small screens, sounds at the start, sparks on walls, the cameras and the map marker.
 public class HudTests
 {
 	// Counts the sparks made from the prefab (each clone wakes once).

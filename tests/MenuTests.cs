@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 5 at 480x320 (GUI units are pixels), with the ad banner shown.
+// The main menu, settings, About and the new-race windows at 480x320 (GUI units are pixels), with the ad banner shown.
 public class MenuTests
 {
 	static string Screen() { return Play.Do("screen"); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 and 8: the pause menu, the in-race options and the music, at 480x320 with the banner shown.
+// The pause menu, the in-race options and the music, at 480x320 with the banner shown.
 public class PauseTests
 {
 	static bool On<T>() where T : Behaviour { return Play.Get<T>("_ScriptsObject").enabled; }

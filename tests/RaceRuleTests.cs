@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 11: checkpoints and laps, wrong way, the fall reset, time attack and countdown.
+// The race rules: checkpoints and laps, wrong way, the fall reset, time attack and countdown.
 public class RaceRuleTests
 {
 	public static string Lap(string collider = "Collider_Bottom")
