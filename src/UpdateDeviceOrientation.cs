@@ -18,8 +18,8 @@ public class UpdateDeviceOrientation : MonoBehaviour
         isAndroid = false;
         yield return null;
         checkPlatform();
-        // Scenes above index 3 keep the screen awake (NeverSleep) only for one pair of stored control
-        // options; every other case sets the timeout to 1.
+        // Scenes above index 3 keep the screen awake (NeverSleep) only for one pair of stored
+        // control options; every other case sets the timeout to 1.
         if (Application.loadedLevel > 3) {
             if (PlayerPrefs.GetInt("_kThrottleOption") == 23 && PlayerPrefs.GetInt("_kSteerOption") == 13)
                 Screen.sleepTimeout = SleepTimeout.NeverSleep;
